@@ -1,6 +1,6 @@
 #:project ../src
 /*
- * Does the scheduler's part: fills the content tree, registers it and runs the job.
+ * Does the scheduler's part: registers a content tree and runs the job.
  */
 using EPiServer;
 using EPiServer.Core;

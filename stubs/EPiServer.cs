@@ -1,5 +1,5 @@
 /*
- * Stand-in for the EPiServer CMS host: an in-memory content tree and the types the job calls.
+ * In-memory stand-in for the EPiServer CMS host.
  */
 using System;
 using System.Collections.Generic;
@@ -7,6 +7,7 @@ using System.Linq;
 
 using EPiServer.Core;
 using EPiServer.DataAccess;
+using EPiServer.Security;
 
 namespace EPiServer
 {
@@ -15,7 +16,7 @@ namespace EPiServer
         T Get<T>(ContentReference link);
         bool TryGet<T>(ContentReference link, out T content);
         IEnumerable<ContentReference> GetDescendents(ContentReference link);
-        void Save(PageData page, SaveAction action);
+        void Save(PageData page, SaveAction action, AccessLevel access);
     }
 
     public class InMemoryContentRepository : IContentRepository
@@ -34,17 +35,13 @@ namespace EPiServer
 
         public T Get<T>(ContentReference link) => (T)_content[link.ID - 1];
 
-        public bool TryGet<T>(ContentReference link, out T content)
-        {
-            var found = _content[link.ID - 1] is T;
-            content = found ? Get<T>(link) : default;
-            return found;
-        }
+        public bool TryGet<T>(ContentReference link, out T content) =>
+            (content = _content[link.ID - 1] is T found ? found : default) != null;
 
         public IEnumerable<ContentReference> GetDescendents(ContentReference link) =>
-            _tree.Where(n => n.Parent == link).SelectMany(n => GetDescendents(n.Link).Prepend(n.Link)).ToList();
+            _tree.Where(n => n.Parent == link).SelectMany(n => GetDescendents(n.Link).Prepend(n.Link));
 
-        public void Save(PageData page, SaveAction action) => _content[page.ContentLink.ID - 1] = page;
+        public void Save(PageData page, SaveAction action, AccessLevel access) => _content[page.ContentLink.ID - 1] = page;
     }
 }
 
@@ -72,6 +69,14 @@ namespace EPiServer.DataAccess
     }
 }
 
+namespace EPiServer.Security
+{
+    public enum AccessLevel
+    {
+        NoAccess
+    }
+}
+
 namespace EPiServer.BaseLibrary.Scheduling
 {
     public abstract class JobBase
@@ -90,8 +95,7 @@ namespace EPiServer.PlugIn
 {
     public class ScheduledPlugInAttribute : Attribute
     {
-        public string DisplayName;
-        public string Description;
+        public string DisplayName, Description;
         public int SortIndex;
     }
 }

@@ -10,6 +10,7 @@ using EPiServer.BaseLibrary.Scheduling;
 using EPiServer.Core;
 using EPiServer.PlugIn;
 using EPiServer.ServiceLocation;
+using EPiServer.Security;
 
 using DisableIndexingJob.Models.Interfaces;
 
@@ -78,7 +79,7 @@ namespace DisableIndexingJob.Business.ScheduledJobs
                 // Loaded pages are read-only, so the flag is changed on a writable clone.
                 var writable = page.CreateWritableClone();
                 (writable as ISearchDisabled).DisableIndexing = true;
-                repo.Save(writable, SaveAction.Publish);
+                repo.Save(writable, SaveAction.Publish, AccessLevel.NoAccess);
                 OnStatusChanged("Updated " + page.Name);
                 _counter++;
             }
